@@ -70,7 +70,7 @@ namespace Ixlelin.UserPanel
 					this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZUPRGHDMEntity));
 					this.objRetrieveEntity.Top = 1;
 					this.objCondition = this.objRetrieveEntity.NewCondition();
-					this.objCondition.Equals("UID_CODE", _Entity.UID_CODE);
+					this.objCondition.Equals("UID_CODE", _Entity.RELY_CODE);
 					this._DataPermission.TABLE_NAME = "ZUPRGHDM";
 					this._DataPermission.AccessCondition(this.objCondition);
 
@@ -81,7 +81,7 @@ namespace Ixlelin.UserPanel
 					} else {
 						  ZUPRGHDMEntity Z_EntityObject = (ZUPRGHDMEntity)objEntityContainer[0];
 						  if (Z_EntityObject.Verified) {
-						       _Entity.UID_CODE = Z_EntityObject.UID_CODE;
+						       _Entity.RELY_CODE = Z_EntityObject.UID_CODE;
 						  } else {
 						       _Entity.Exceptions.Add(new LogisticException("RELY_CODE", "DataNotFd", _Entity.RELY_CODE));
 						  }
@@ -114,6 +114,7 @@ namespace Ixlelin.UserPanel
 					this.objRetrieveEntity = new CriteriaRetrieve(typeof(ZUDATCDMEntity));
 					this.objRetrieveEntity.Top = 1;
 					this.objCondition = this.objRetrieveEntity.NewCondition();
+					this.objCondition.Equals("TABLE_NAME", _Entity.TABLE_NAME);
 					this._DataPermission.TABLE_NAME = "ZUDATCDM";
 					this._DataPermission.AccessCondition(this.objCondition);
 
