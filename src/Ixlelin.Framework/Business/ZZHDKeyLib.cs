@@ -1,0 +1,9 @@
+namespace Ixlelin.Framework.Business
+{
+	/// <summary>
+	/// Key numbering of documents
+	/// </summary>
+	public class ZZHDKeyLib : BLogic
+	{
+	}
+}
