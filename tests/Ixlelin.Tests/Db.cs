@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using Dot.StreamObject;
+using Dot.StreamObject.Atom;
 using Ixlelin.Framework.UCM;
 using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
@@ -18,6 +22,11 @@ namespace Ixlelin.Tests
 	{
 		static Db()
 		{
+			// Outside a web host, System.Web would hand the configuration to web.config: keep App.config
+			FieldInfo field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+			object system = field.GetValue(null);
+			new HttpRequest("", "http://127.0.0.1/", "");
+			field.SetValue(null, system);
 			File.Delete("ixlelin-test.db");
 			Run(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ixlelin.sql")));
 		}
@@ -29,7 +38,7 @@ namespace Ixlelin.Tests
 
 		public static string Scalar(string sql, params object[] args)
 		{
-			List<Dot.StreamObject.Atom.VContexts> rows = new StreamContext(ZZGeneral.DbName()).Query(sql, args);
+			List<VContexts> rows = new StreamContext(ZZGeneral.DbName()).Query(sql, args);
 			return rows.Count == 0 ? null : rows[0]["V"];
 		}
 
@@ -76,10 +85,12 @@ namespace Ixlelin.Tests
 		// One request of the page: its values as the query, OnInit, Process, Render
 		public static string Page(params string[] pairs)
 		{
-			string query = "ZZLiveBlock=DEMO";
+			VContexts values = new VContexts();
+			values["ZZLiveBlock"] = "DEMO";
 			for (int i = 0; i < pairs.Length; i += 2) {
-				query += "&" + pairs[i] + "=" + Uri.EscapeDataString(pairs[i + 1]);
+				values[pairs[i]] = pairs[i + 1];
 			}
+			string query = values.Encode();
 			StringWriter writer = new StringWriter();
 			HttpContext.Current = new HttpContext(new HttpRequest("u_reference.aspx", "http://127.0.0.1/u_reference.aspx?" + query, query), new HttpResponse(writer));
 			UID02181AUI action = new UID02181AUI();
@@ -87,6 +98,24 @@ namespace Ixlelin.Tests
 			action.Process();
 			action.Render(new HtmlTextWriter(writer));
 			return writer.ToString();
+		}
+
+		// Posts the page's inputs back with an event, as its script does
+		public static string Submit(string html, string events, string status, params string[] pairs)
+		{
+			List<string> values = new List<string>();
+			foreach (Match input in Regex.Matches(html, "<input (?![^>]*type=\"button\")[^>]*name=\"([^\"]*)\" value=\"([^\"]*)\"")) {
+				values.Add(input.Groups[1].Value);
+				values.Add(HttpUtility.HtmlDecode(input.Groups[2].Value));
+			}
+			values.AddRange(new string[] { "ZZEventArgs", events, "ZZEventStatus", status });
+			values.AddRange(pairs);
+			return Page(values.ToArray());
+		}
+
+		public static string Value(string html, string name)
+		{
+			return HttpUtility.HtmlDecode(Regex.Match(html, "name=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value);
 		}
 	}
 }
