@@ -113,7 +113,7 @@ namespace Ixlelin.Framework.UI
 	}
 
 	/// <summary>
-	/// The panels of a screen: one, named after it
+	/// The panels of a screen
 	/// </summary>
 	public class dbTab
 	{
@@ -138,7 +138,6 @@ namespace Ixlelin.Framework.UI
 		public void Create()
 		{
 			_Panels = new WebPanels();
-			_Panels.PANEL_CODE = _UID_CODE;
 		}
 	}
 }

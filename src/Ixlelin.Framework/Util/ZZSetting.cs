@@ -12,7 +12,7 @@ namespace Ixlelin.Framework.Util
 		{
 			VContexts value = new VContexts();
 			value["SETTING_VALUE"] = defaultValue;
-			foreach (VContexts row in Trans.Query("SELECT SETTING_VALUE FROM ZZSETTING WHERE SETTING_NAME = @p0 AND LOGON_ID IN (@p1, '') ORDER BY LOGON_ID DESC", name, ZZLOGON_ID ?? "")) {
+			foreach (VContexts row in Trans.Query("SELECT SETTING_VALUE FROM ZZSETTING WHERE SETTING_NAME = @p0 AND LOGON_ID IN (@p1, '') ORDER BY LOGON_ID DESC", name, ZZLOGON_ID)) {
 				value = row;
 				break;
 			}

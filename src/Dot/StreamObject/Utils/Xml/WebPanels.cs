@@ -8,13 +8,6 @@ namespace Dot.StreamObject.Utils.Xml
 	public class WebPanels
 	{
 		private VContexts _Values = new VContexts();
-		private string _PANEL_CODE = "";
-
-		public string PANEL_CODE {
-			get { return _PANEL_CODE; }
-			set { _PANEL_CODE = value; }
-		}
-
 		public string this[string panel, string key] {
 			get { return _Values[panel + "|" + key]; }
 			set { _Values[panel + "|" + key] = value; }
