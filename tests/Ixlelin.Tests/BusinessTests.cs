@@ -104,6 +104,9 @@ namespace Ixlelin.Tests
 		{
 			Db.Add("A1", "UID03001A");
 			Db.Add("B1", "UID03002A");
+			for (int i = 10; i < 22; i++) {
+				Db.Add("R" + i, "UID03001A");
+			}
 			XEventArgs args = new XEventArgs();
 			args.Top = 10;
 			args.Data["T2"] = "=";
@@ -112,6 +115,9 @@ namespace Ixlelin.Tests
 			Assert.Single(wxf.Rows);
 			Assert.Equal("B1", wxf.Rows[0]["RELY_CODE"]);
 			Assert.Equal(Db.Entity("B1", "UID03002A").PK_DATA, wxf.Rows[0]["PK_DATA"]);
+			args = new XEventArgs();
+			args.Top = 12;
+			Assert.Equal(12, Db.Model().Search(args, new UID02181AE()).Wxf.Rows.Count);
 		}
 
 		[Fact]

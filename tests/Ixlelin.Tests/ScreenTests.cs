@@ -66,6 +66,15 @@ namespace Ixlelin.Tests
 			html = Db.Submit(html, "SAVE", "VIEW", "Txt_ZURELATM_ORDINAL", "5");
 			Assert.Equal("5", Db.Scalar("SELECT ORDINAL AS V FROM ZURELATM"));
 			Assert.Equal("ADMIN", Db.Scalar("SELECT ZCHG_USER AS V FROM ZURELATM"));
+			Db.Run("CREATE TRIGGER ZURELATM_FAIL BEFORE UPDATE ON ZURELATM BEGIN SELECT RAISE(ABORT, 'refused'); END");
+			try {
+				html = Db.Submit(Db.Submit(html, "ACTIVETAB", "UPDATE"), "SAVE", "VIEW", "Txt_ZURELATM_ORDINAL", "6");
+			} finally {
+				Db.Run("DROP TRIGGER ZURELATM_FAIL");
+			}
+			Assert.Equal("UPDATE", Db.Value(html, "ZZVIEW_STATUS_CODE"));
+			Assert.Contains("refused", html);
+			Assert.Equal("5", Db.Scalar("SELECT ORDINAL AS V FROM ZURELATM"));
 		}
 
 		[Fact]
@@ -113,6 +122,10 @@ namespace Ixlelin.Tests
 			string html = Db.Submit(Db.Page(), "LOOKUP", "VIEW", "Txt_Quick_Data", "PRGH");
 			Assert.Equal("UID03001A/UID03002A", Shown(html));
 			Assert.Equal(1, GridRows(html));
+			// Without a column chosen the lookup searches RELY_CODE, and the tab keeps to it
+			html = Db.Submit(Db.Submit(html, "LOOKUP", "VIEW", "Txt_Quick_Field", "", "Txt_Quick_Data", "UID02181A"), "ACTIVETAB", "VIEW");
+			Assert.Equal("UID02181A/UID03001A", Shown(html));
+			Assert.Equal(1, GridRows(html));
 		}
 
 		[Fact]
@@ -130,9 +143,11 @@ namespace Ixlelin.Tests
 		public void ZZCDFRowAddsItsControl()
 		{
 			Db.Run("INSERT INTO ZZCDF (UID_CODE, CDF_CODE, CDF_TP_CODE, CDF_NAME01, ORDINAL) VALUES ('UID02181A', 'NOTE', 'C', 'Note', 109000)");
+			Db.Run("INSERT INTO ZZCDF (UID_CODE, CDF_CODE, CDF_TP_CODE, CDF_NAME01, ORDINAL) VALUES ('UID02181A', 'RATE', 'N', 'Rate', 109001)");
 			string html = Db.Submit(Db.Page(), "XREF:UID_CODE", "VIEW", "Txt_CDF_NOTE", "kept");
 			Assert.Contains("<th>Note</th>", html);
 			Assert.Equal("kept", Db.Value(html, "Txt_CDF_NOTE"));
+			Assert.Matches("name=\"Txt_CDF_RATE\"[^>]* step=\"any\"", html);
 		}
 
 		[Fact]

@@ -148,6 +148,10 @@ namespace Ixlelin.Framework.UI
 
 	public class WebFloatBox : WebDigitBox
 	{
+		protected override string Extra(bool editable)
+		{
+			return " step=\"any\"";
+		}
 	}
 
 	public class WebDateBox : AComponent

@@ -189,7 +189,7 @@ namespace Ixlelin.UserPanel
 			// Retrieve data from database to hashtable
 			QueryRows Data = new QueryRows(Trans);
 			Data.CommandText = oSqlLite.SQLStatement;
-			Data.Top = 10;
+			Data.Top = objEventArgs.Top;
 			Data.Open();
 
 			// Declare Wxf
@@ -471,6 +471,7 @@ namespace Ixlelin.UserPanel
 			this.objCondition = this.objRetrieveEntity.NewCondition();
 			this.objCondition.Equals("RELY_CODE", _Entity.RELY_CODE);
 			this.objCondition.Equals("UID_CODE", _Entity.UID_CODE);
+			this._DataPermission.TABLE_NAME = "ZURELATM";
 			this._DataPermission.UpdateCondition(this.objCondition);
 
 			EntityObject oEntityObject = Trans.RetrieveEntity(this.objRetrieveEntity);

@@ -62,7 +62,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_DATA"]		  = _UID02181AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "RELY_CODE";
 					_UID02181AV.ZZPanels["UID02181A","lookup"] = _UID02181AV.ZZLookup;
-					_UID02181AV.ZZPanels["UID02181A","column"] = _UID02181AV.ZZLookup;
+					_UID02181AV.ZZPanels["UID02181A","column"] = "RELY_CODE";
 				}
 			}
 			else if (cDefined_Code=="PICKUP")
@@ -227,6 +227,7 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception ue)
 			{
+				_UID02181AV.Exceptions.Add(new LogisticException("UID02181A", ue.Message));
 				ZZTrace.Error(ZFILE_NAME,ue);
 				try
 				{
