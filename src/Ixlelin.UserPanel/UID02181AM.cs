@@ -195,8 +195,7 @@ namespace Ixlelin.UserPanel
 			// Declare Wxf
 			Wxf Wxf = new Wxf();
 			Wxf.XDeclareStart();
-			foreach (AttributeMapping Map in oSqlLite.AttributeMappings) {
-				AttributeMapping cMapping = (AttributeMapping)Map;
+			foreach (AttributeMapping cMapping in oSqlLite.AttributeMappings) {
 				Wxf.XDeclare(cMapping);
 			}
 			Wxf.XDeclareFinal();
@@ -210,8 +209,7 @@ namespace Ixlelin.UserPanel
 				pkData = "";
 				Wxf.AddNew();
 				i = 0;
-				foreach (AttributeMapping Map in oSqlLite.AttributeMappings) {
-					AttributeMapping cMapping = (AttributeMapping)Map;
+				foreach (AttributeMapping cMapping in oSqlLite.AttributeMappings) {
 					value = Data[i];
 					Wxf[cMapping.Name] = value;
 					trn_cColumn.getDefault(cMapping.TableName, cMapping.ColumnName);
@@ -351,7 +349,7 @@ namespace Ixlelin.UserPanel
 			     }
 			}
 			else {
-			     ZURELATMEntity dataEntity = (ZURELATMEntity)Entitys[0];
+			     ZURELATMEntity dataEntity = Entitys[0];
 			     ZZTrace.IXLELIN_DEBUG_LOG = true;
 			     _Entity.RELY_CODE = dataEntity.RELY_CODE;
 			     _Entity.UID_CODE = dataEntity.UID_CODE;
