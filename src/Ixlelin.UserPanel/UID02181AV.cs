@@ -83,7 +83,7 @@ namespace Ixlelin.UserPanel
         private WebHideBox objDATA_VFS_UXDIR_CODE = new WebHideBox();
         private WebCaption objZURELATM_XUID_CODE = new WebCaption();
 
-        private List<AComponent> _ZZCDFElect = new List<AComponent>();
+        private List<AComponent> _ZZCDFControls = new List<AComponent>();
         private StreamContext Trans;
 
 		#endregion
@@ -434,7 +434,7 @@ namespace Ixlelin.UserPanel
                 ctrl.NEW_CELL = true;
                 ctrl.LINE_REVEAL = false;
 
-                _ZZCDFElect.Add(ctrl);
+                _ZZCDFControls.Add(ctrl);
                 oXForm.AddObject(ctrl);
             }
 
@@ -552,14 +552,14 @@ namespace Ixlelin.UserPanel
 			objWebPanels.setValue("UID02181A", "view_status", _WebCellsPanel.VIEW_STATUS);
             objWebPanels["UID02181A", "stage"] = this.ZZVIEW_STAGEU_CODE;
 
-            dbToolbar oDbTab = new dbToolbar();
-            oDbTab.BTNS_CODE = "BASIC;";
-            oDbTab.UID_CODE = this.UID_CODE;
-            oDbTab.Trans = this.Trans;
-            oDbTab.DATA_STATUS_CODE = _UID02181AEntity.DATA_STATUS_CODE;
+            dbToolbar oDbToolbar = new dbToolbar();
+            oDbToolbar.BTNS_CODE = "BASIC;";
+            oDbToolbar.UID_CODE = this.UID_CODE;
+            oDbToolbar.Trans = this.Trans;
+            oDbToolbar.DATA_STATUS_CODE = _UID02181AEntity.DATA_STATUS_CODE;
 
-            oDbTab.Process();
-            objWebBTNS = oDbTab.XWebBTNS;
+            oDbToolbar.Process();
+            objWebBTNS = oDbToolbar.XWebBTNS;
 
             ZZBTNS oZZBTNS = new ZZBTNS();
             oZZBTNS.BTNS_CODE = "UID02181A_FUNS;Basic_VFS";
