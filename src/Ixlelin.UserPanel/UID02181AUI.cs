@@ -248,7 +248,6 @@ namespace Ixlelin.UserPanel
 		{
 			_UID02181AV.OnInit(objHttpContext);
 			DbName					= _UID02181AV.DbName;
-			DbName					= _UID02181AV.DbName;
 			ZZEventArgs             = _UID02181AV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE      = _UID02181AV.ZZVIEW_STATUS_CODE;
             _UID02181AM.ZZLOGON_ID  = _UID02181AV.ZZLOGON_ID;

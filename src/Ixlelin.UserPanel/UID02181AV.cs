@@ -513,7 +513,6 @@ namespace Ixlelin.UserPanel
             objZURELATM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
             objZURELATM_XUID_CODE.Text = "UID02181A";
             oXForm.AuthObject(objZURELATM_XUID_CODE);
-            _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
 
 			XDepend.Process();
 			oXForm.AddXDepend(XDepend.Depends);
